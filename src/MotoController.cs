@@ -142,7 +142,7 @@ public class MotoController : MonoBehaviour {
 		}
 ;
 		// Nitro widens the view toward 70 and pulls speed toward 50 while the score modifier is 3;
-		// without it the modifier is 0, so distance and coins score nothing.
+		// without it the modifier is 1, the plain rate.
 		if (nitroB) {
 			mainCamera.fieldOfView = Mathf.Lerp(mainCamera.fieldOfView, 70, 0.03f);
 			speed = Mathf.Lerp(speed, 50, 0.03f);
@@ -153,7 +153,7 @@ public class MotoController : MonoBehaviour {
 			mainCamera.fieldOfView = Mathf.Lerp(mainCamera.fieldOfView, 60, 0.1f);
 			speed = Mathf.Lerp(speed, maxSpeed, 0.002f);
 			nitro.SetActive(false);
-			gameManager.SendMessage("modfunc", 0);
+			gameManager.SendMessage("modfunc", 1);
 		}
 ;
 	}

@@ -35,7 +35,7 @@ public class gameManager : MonoBehaviour {
 	}
 	
 	public virtual void AddPoint () {
-		// A coin is worth 15 times the modifier, so 45 with nitro and 0 without.
+		// A coin is worth 15 times the modifier, so 45 with nitro and 15 without.
 		points += 15*modifier;
 	}
 	
