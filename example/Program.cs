@@ -1,6 +1,5 @@
-// The start: does the Unity player's part for this game. It registers the two levels, builds each in code
-// the way its scene would (art and sound are blank placeholders), loads "menu" and runs the frame loop
-// from input lines, printing what the screen shows (see README).
+// The start: does the Unity player's part. It registers the two levels, builds each in code as its scene
+// would (art and sound blank), loads "menu" and runs frames from input lines (see README).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +21,6 @@ public static class Program {
 		Engine.Load();
 	}
 
-	// "<frames> [token]...": a token is a key held, or a finger at pixel x,y, with a TouchPhase after a second comma.
 	public static string Step (string line) {
 		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		Input.keys = new HashSet<string>(words.Skip(1).Where(w => !w.Contains(',')));
@@ -39,22 +37,22 @@ public static class Program {
 			+ $" turn {bike.anim.values.GetValueOrDefault("turn")} loading {bike.loadingOB.active} crash {bike.crashedObj.active} nitro {bike.nitro.active}";
 	}
 
-	static GameObject Obj (string name, float x, float y, float z, float width = 1, float height = 1, float depth = 1, GameObject parent = null) {
-		var o = new GameObject(name) { parent = parent };
+	static GameObject Obj (string name, float x, float y, float z, float width = 1, float height = 1, float depth = 1) {
+		var o = new GameObject(name);
 		o.transform.position = new Vector3(x, y, z);
 		o.transform.localScale = new Vector3(width, height, depth);
 		return o;
 	}
 
 	// UI sits just in front of a UI camera at z -5000 that looks along +z; a button is a collider centred on its pixel.
-	static GameObject Button (string name, float x, float y, float width, float height, GameObject parent = null, float z = -4990) {
-		var o = Obj(name, x, y, z, width, height, 1, parent);
+	static GameObject Button (string name, float x, float y, float width, float height, float z = -4990) {
+		var o = Obj(name, x, y, z, width, height);
 		o.AddComponent<Collider>();
 		return o;
 	}
 
 	static GameObject Hidden (string name) {
-		var o = Obj(name, 0, 0, -4990);
+		var o = new GameObject(name);
 		o.SetActive(false);
 		return o;
 	}
@@ -105,12 +103,12 @@ public static class Program {
 		bike.nguiCam = UICamera();
 		bike.left = Half("left", 1);
 		bike.right = Half("right", 2);
-		bike.nitroq = Button("nitro", 1200, 80, 100, 100, null, -4992);
+		bike.nitroq = Button("nitro", 1200, 80, 100, 100, -4992);
 		bike.crashedObj = Hidden("crash panel");
-		Button("restart", 540, 300, 150, 80, bike.crashedObj);
-		Button("exit", 740, 300, 150, 80, bike.crashedObj);
-		bike.counterLabel = Obj("counter", 640, 680, -4990);
-		bike.counterBG = Obj("counterBG", 640, 680, -4990);
+		Button("restart", 540, 300, 150, 80).parent = bike.crashedObj;
+		Button("exit", 740, 300, 150, 80).parent = bike.crashedObj;
+		bike.counterLabel = new GameObject("counter");
+		bike.counterBG = new GameObject("counterBG");
 		bike.loadingOB = Hidden("loading");
 		bike.nitro = Hidden("nitro flame");
 		var camera = Obj("Main Camera", 0, 0.5f, -5);
@@ -121,8 +119,8 @@ public static class Program {
 		bike.gameManager = new GameObject("gameManager");
 		manager = bike.gameManager.AddComponent<gameManager>();
 		manager.myLabel = bike.counterLabel.AddComponent<UILabel>();
-		manager.newscore = Obj("newscore", 640, 400, -4990, 1, 1, 1, bike.crashedObj).AddComponent<UILabel>();
-		manager.bestscore = Obj("bestscore", 640, 360, -4990, 1, 1, 1, bike.crashedObj).AddComponent<UILabel>();
+		manager.newscore = new GameObject("newscore") { parent = bike.crashedObj }.AddComponent<UILabel>();
+		manager.bestscore = new GameObject("bestscore") { parent = bike.crashedObj }.AddComponent<UILabel>();
 		for (int z = 40; z <= 80; z += 10) {
 			var coin = Obj("coin", 0, 0.5f, z);
 			coin.AddComponent<coin>();

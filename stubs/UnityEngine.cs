@@ -50,7 +50,7 @@ namespace UnityEngine {
 
 	// Objects here have no parent transform, so the local position is the position.
 	public class Transform {
-		public Vector3 position, localScale = new Vector3(1, 1, 1);
+		public Vector3 position, localScale = new(1, 1, 1);
 		public Quaternion rotation = Quaternion.Euler(new Vector3());
 		public Vector3 localPosition { get => position; set => position = value; }
 		public void Translate (Vector3 v) { position = position + rotation * v; }
@@ -59,10 +59,10 @@ namespace UnityEngine {
 
 	public class GameObject {
 		public string name, tag = "Untagged";
-		public Transform transform = new Transform();
+		public Transform transform = new();
 		public GameObject parent;
 		public bool active = true;
-		internal List<Component> components = new List<Component>();
+		internal List<Component> components = new();
 		public GameObject (string name) { this.name = name; Engine.objects.Add(this); }
 		public bool activeInHierarchy => active && (parent == null || parent.activeInHierarchy);
 		public void SetActive (bool value) { active = value; }
@@ -142,7 +142,7 @@ namespace UnityEngine {
 	}
 
 	public class Animator : Component {
-		public Dictionary<string, object> values = new Dictionary<string, object>();
+		public Dictionary<string, object> values = new();
 		public void SetBool (string name, bool value) { values[name] = value; }
 		public void SetFloat (string name, float value) { values[name] = value; }
 	}
@@ -184,8 +184,8 @@ namespace UnityEngine {
 
 	// The keys held and the touches of this frame, set by the host.
 	public static class Input {
-		public static Touch[] touches = new Touch[0];
-		public static HashSet<string> keys = new HashSet<string>();
+		public static Touch[] touches;
+		public static HashSet<string> keys = new();
 		public static bool GetKey (string name) => keys.Contains(name);
 	}
 
@@ -213,7 +213,7 @@ namespace UnityEngine {
 	}
 
 	public static class Random {
-		static System.Random random = new System.Random();
+		static System.Random random = new();
 		// max is left out; Next gives min when the two are equal.
 		public static int Range (int min, int max) => random.Next(min, max);
 	}
@@ -227,7 +227,7 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		const string file = "PlayerPrefs.txt";
 		static Dictionary<string, int> prefs;
-		static Dictionary<string, int> Prefs => prefs ??= File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
+		static Dictionary<string, int> Prefs => prefs ??= File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new();
 		public static int GetInt (string key) => Prefs.GetValueOrDefault(key);
 		public static void SetInt (string key, int value) {
 			Prefs[key] = value;
@@ -237,10 +237,10 @@ namespace UnityEngine {
 
 	// The player loop: the host calls Frame once a frame.
 	public static class Engine {
-		public static List<GameObject> objects = new List<GameObject>();
-		internal static List<GameObject> doomed = new List<GameObject>();
-		static List<(IEnumerator routine, float wake)> routines = new List<(IEnumerator, float)>();
-		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		public static List<GameObject> objects = new();
+		internal static List<GameObject> doomed = new();
+		static List<(IEnumerator routine, float wake)> routines = new();
+		static HashSet<(Collider, Collider)> touching = new();
 
 		internal static List<T> All<T> () where T : Component => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).Where(c => c.enabled).ToList();
 		internal static Vector3[] Box (Vector3 a, Vector3 b) => new[] {
@@ -259,7 +259,7 @@ namespace UnityEngine {
 				s.Call("Start");
 			}
 			var colliders = All<Collider>();
-			var now = new HashSet<(Collider, Collider)>();
+			HashSet<(Collider, Collider)> now = new();
 			foreach (var a in colliders) foreach (var b in colliders) {
 				if (a != b && Overlap(a.Box(), b.Box()) && now.Add((a, b)) && !touching.Contains((a, b))) a.gameObject.Send("OnTriggerEnter", b);
 			}
