@@ -169,8 +169,8 @@ namespace UnityEngine {
 		// The ray is taken as the box from its origin to 100000 along it: the UI cameras' rays run along an axis.
 		public static bool Raycast (Ray ray, out RaycastHit hit) {
 			var span = Engine.Box(ray.origin, ray.origin + ray.direction * 100000);
-			hit = new RaycastHit { collider = Engine.All<Collider>().Where(c => Engine.Overlap(span, c.Box()))
-				.OrderBy(c => Vector3.Dot((c.Box()[0] + c.Box()[1]) * 0.5f - ray.origin, ray.direction)).FirstOrDefault() };
+			hit = new RaycastHit { collider = Engine.All<Collider>().Select(c => (c, box: c.Box())).Where(h => Engine.Overlap(span, h.box))
+				.OrderBy(h => Vector3.Dot((h.box[0] + h.box[1]) * 0.5f - ray.origin, ray.direction)).FirstOrDefault().c };
 			return hit.collider != null;
 		}
 	}
@@ -258,10 +258,10 @@ namespace UnityEngine {
 				s.started = true;
 				s.Call("Start");
 			}
-			var colliders = All<Collider>();
+			var boxes = All<Collider>().ToDictionary(c => c, c => c.Box());
 			HashSet<(Collider, Collider)> now = new();
-			foreach (var a in colliders) foreach (var b in colliders) {
-				if (a != b && Overlap(a.Box(), b.Box()) && now.Add((a, b)) && !touching.Contains((a, b))) a.gameObject.Send("OnTriggerEnter", b);
+			foreach (var a in boxes) foreach (var b in boxes) {
+				if (a.Key != b.Key && Overlap(a.Value, b.Value) && now.Add((a.Key, b.Key)) && !touching.Contains((a.Key, b.Key))) a.Key.gameObject.Send("OnTriggerEnter", b.Key);
 			}
 			touching = now;
 			foreach (var s in All<MonoBehaviour>()) if (s.enabled && s.gameObject.activeInHierarchy) s.Call("Update");
