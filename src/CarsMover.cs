@@ -12,10 +12,8 @@ public class CarsMover : MonoBehaviour {
 	/// </summary>
 	public virtual void Move () {
 		var zz = whichToMove.transform.position.z + moveNum;
-;
 		var nPos = whichToMove.transform.position;
 		nPos.z = zz;
-;
 		whichToMove.transform.position = nPos;
 	}
 }

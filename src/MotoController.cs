@@ -31,7 +31,6 @@ public class MotoController : MonoBehaviour {
 	public virtual void Start () {
 		base.audio.clip = soundfirst;
 		base.audio.Play();
-;
 	}
 	
 	/// <summary>
@@ -44,7 +43,6 @@ public class MotoController : MonoBehaviour {
 			// Both car groups are told to stop so traffic halts once the rider crashes.
 			cars1.SendMessage("nulla");
 			cars2.SendMessage("nulla");
-;
 		}
  else {
 			if (col.gameObject.name == "coin") {
@@ -56,11 +54,8 @@ public class MotoController : MonoBehaviour {
  else if (col.gameObject.tag == "cars") {
 					col.gameObject.SendMessage("Move");
 				}
-;
 			}
-;
 		}
-;
 	}
 	
 	public virtual void Update () {
@@ -73,7 +68,6 @@ public class MotoController : MonoBehaviour {
 					direction = "left";
 				}
  else if (!(touch.position.x <= (Screen.width / 2))) direction = "right";
-;
 				if (hit.collider.gameObject.name == "restart") {
 					crashedObj.SetActive(false);
 					loadingOB.SetActive(true);
@@ -82,18 +76,14 @@ public class MotoController : MonoBehaviour {
  else if (hit.collider.gameObject.name == "exit") {
 					Application.LoadLevel("menu");
 				}
-;
 			}
-;
 			// Lifting or cancelling any finger clears both steering and boost, even while another
 			// finger is still down.
 			if ((touch.phase == TouchPhase.Ended) || (touch.phase == TouchPhase.Canceled)) {
 				direction = "none";
 				nitroB = false;
 			}
-;
 		}
-;
 		// After a crash the crash sound plays once, then audio is switched off so the loop below
 		// cannot restart it.
 		if (end && !base.audio.isPlaying) base.audio.enabled = false;
@@ -101,7 +91,6 @@ public class MotoController : MonoBehaviour {
 			base.audio.clip = soundsecond;
 			base.audio.Play();
 		}
-;
 		// Eases speed about half a percent of the gap per frame, so reaching maxSpeed depends on
 		// frame rate.
 		speed = Mathf.Lerp(speed, maxSpeed, 0.005f);
@@ -118,7 +107,6 @@ public class MotoController : MonoBehaviour {
 			base.audio.Play();
 			dead = false;
 		}
-;
 		// Steering is locked after a crash; keys a/d act like touch halves.
 		if (!(end)) if (Input.GetKey("a") || (direction == "left")) {
 			anim.SetBool("run", false);
@@ -134,13 +122,11 @@ public class MotoController : MonoBehaviour {
 			anim.SetFloat("turn", 0);
 			anim.SetBool("run", true);
 		}
-;
 		if (Input.GetKey("l")) {
 			crashedObj.SetActive(false);
 			loadingOB.SetActive(true);
 			Application.LoadLevel("1");
 		}
-;
 		// Nitro widens the view toward 70 and pulls speed toward 50 while the score modifier is 3;
 		// without it the modifier is 1, the plain rate.
 		if (nitroB) {
@@ -155,7 +141,6 @@ public class MotoController : MonoBehaviour {
 			nitro.SetActive(false);
 			gameManager.SendMessage("modfunc", 1);
 		}
-;
 	}
 	
 	public virtual void deadf () {

@@ -8,7 +8,6 @@ public class car_script : MonoBehaviour {
 	public virtual void Start () {
 		// Range(10, 10) on ints always gives 10.
 		speed = UnityEngine.Random.Range(10, 10);
-;
 	}
 	
 	public virtual void Update () {

@@ -9,7 +9,6 @@ public class carscript2 : MonoBehaviour {
 	public Vector3 rot;
 	public virtual void Start () {
 		speed = UnityEngine.Random.Range(10, 10);
-;
 	}
 	
 	public virtual void Update () {

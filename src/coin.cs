@@ -7,7 +7,6 @@ using Boo.Lang;
 [Serializable]
 public class coin : MonoBehaviour {
 	public virtual void Start () {
-;
 	}
 	
 	public virtual void Update () {

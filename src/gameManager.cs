@@ -14,7 +14,6 @@ public class gameManager : MonoBehaviour {
 	public GameObject loadingOB;
 	public int highscore = 0;
 	public virtual void Start () {
-;
 	}
 	
 	public virtual void Update () {
@@ -31,7 +30,6 @@ public class gameManager : MonoBehaviour {
 			timer += (Time.deltaTime/3)*modifier;
 			points = (int)(points + timer);
 		}
-;
 	}
 	
 	public virtual void AddPoint () {

@@ -7,7 +7,6 @@ public class menuscript : MonoBehaviour {
 	public GameObject loading;
 	public Camera nguiCam;
 	public virtual void Start () {
-;
 	}
 	
 	/// <summary>
@@ -25,16 +24,12 @@ public class menuscript : MonoBehaviour {
  else if (hit.collider.gameObject.name == "quit") {
 					Application.Quit();
 				}
-;
 			}
-;
 		}
-;
 		if (Input.GetKey("k")) {
 			loading.SetActive(true);
 			Application.LoadLevel(1);
 		}
-;
 	}
 }
 

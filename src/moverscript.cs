@@ -8,10 +8,8 @@ public class moverscript : MonoBehaviour {
 	public virtual void Move () {
 		// Jumps the target 9867 units ahead on z.
 		var zz = whichToMove.transform.position.z+9867;
-;
 		var nPos = whichToMove.transform.position;
 		nPos.z = zz;
-;
 		whichToMove.transform.position = nPos;
 	}
 }

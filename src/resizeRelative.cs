@@ -14,28 +14,22 @@ public class resizeRelative : MonoBehaviour {
 	/// </summary>
 	public virtual void Start () {
 		var width = Screen.width/widthModifier;
-;
 		var localScale = gameObject.transform.localScale;
 		localScale.x = width;
-;
 		gameObject.transform.localScale = localScale;
 		var height = Screen.height/heightModifier;
-;
 		localScale = gameObject.transform.localScale;
 		localScale.y = height;
-;
 		gameObject.transform.localScale = localScale;
 		// Position is Screen minus Screen divided by the factor. With xPosition 1 it is 0; with
 		// xPosition 2 on a 1280 screen it is 640.
 		var newWidth = Screen.width-(Screen.width/xPosition);
 		var localPosition = gameObject.transform.localPosition;
 		localPosition.x = newWidth;
-;
 		gameObject.transform.localPosition = localPosition;
 		var newHeight = Screen.height-(Screen.height/yPosition);
 		localPosition = gameObject.transform.localPosition;
 		localPosition.y = newHeight;
-;
 		gameObject.transform.localPosition = localPosition;
 	}
 	
@@ -44,26 +38,20 @@ public class resizeRelative : MonoBehaviour {
 	/// </summary>
 	public virtual void Update () {
 		var width = Screen.width/widthModifier;
-;
 		var localScale = gameObject.transform.localScale;
 		localScale.x = width;
-;
 		gameObject.transform.localScale = localScale;
 		var height = Screen.height/heightModifier;
-;
 		localScale = gameObject.transform.localScale;
 		localScale.y = height;
-;
 		gameObject.transform.localScale = localScale;
 		var newWidth = Screen.width-(Screen.width/xPosition);
 		var localPosition = gameObject.transform.localPosition;
 		localPosition.x = newWidth;
-;
 		gameObject.transform.localPosition = localPosition;
 		var newHeight = Screen.height-(Screen.height/yPosition);
 		localPosition = gameObject.transform.localPosition;
 		localPosition.y = newHeight;
-;
 		gameObject.transform.localPosition = localPosition;
 	}
 }
