@@ -41,8 +41,8 @@ public class gameManager : MonoBehaviour {
 		dead = true;
 	}
 	
-	public virtual void modfunc (int se) {
-		modifier = se;
+	public virtual void modfunc (int newModifier) {
+		modifier = newModifier;
 	}
 }
 
