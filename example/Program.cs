@@ -12,6 +12,7 @@ public static class Program {
 	public static void Main () {
 		Start();
 		for (string line; !Application.quitting && (line = Console.ReadLine()) != null;) Console.WriteLine(Step(line));
+		PlayerPrefs.Save();
 	}
 
 	public static void Start () {

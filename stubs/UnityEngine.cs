@@ -223,16 +223,14 @@ namespace UnityEngine {
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
 
-	// Ints kept in a small file in the working folder.
+	// Ints kept in memory and written by Save to a small file in the working folder.
 	public static class PlayerPrefs {
 		const string file = "PlayerPrefs.txt";
 		static Dictionary<string, int> prefs;
 		static Dictionary<string, int> Prefs => prefs ??= File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new();
 		public static int GetInt (string key) => Prefs.GetValueOrDefault(key);
-		public static void SetInt (string key, int value) {
-			Prefs[key] = value;
-			File.WriteAllLines(file, Prefs.Select(p => p.Key + "=" + p.Value));
-		}
+		public static void SetInt (string key, int value) { Prefs[key] = value; }
+		public static void Save () { File.WriteAllLines(file, Prefs.Select(p => p.Key + "=" + p.Value)); }
 	}
 
 	// The player loop: the host calls Frame once a frame.
